@@ -1,0 +1,172 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DrateDor;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DrateDor.Tests
+{
+    // Each test runs the form against a simulated device: a file named AAAA-EEC2 in the folder HID_DEVICES names.
+    public class WinTests : IDisposable
+    {
+        // Report 0 answers the command; 1 to 6 hold the serial, 9 to 12 the voltages (-12 V, 12 V, 5 V, 3.3 V); 255,255 ends it.
+        internal static readonly string[] Reading =
+        {
+            "0,17", "84,80", "0,19", "21,65", "0,1", "226,64", "0,7", "0,0", "0,0",
+            "0,128", "3,236", "3,224", "3,255", "255,255",
+        };
+
+        readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        public WinTests()
+        {
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("HID_DEVICES", folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        string DeviceFile
+        {
+            get { return Path.Combine(folder, "AAAA-EEC2"); }
+        }
+
+        // Replaces the device's file at once, as a device that is plugged in would not vanish meanwhile.
+        void WriteDevice(params string[] reports)
+        {
+            string next = DeviceFile + ".next";
+            File.WriteAllLines(next, reports);
+            if (File.Exists(DeviceFile))
+                File.Replace(next, DeviceFile, null);
+            else
+                File.Move(next, DeviceFile);
+        }
+
+        internal static Win Open()
+        {
+            var win = new Win();
+            win.Show();
+            return win;
+        }
+
+        internal static Control Find(Win win, string name)
+        {
+            return win.Controls.Find(name, true).Single();
+        }
+
+        // The serial is the last thing a reading shows.
+        internal static void WaitForReading(Win win)
+        {
+            WaitFor(() => Find(win, "serialNoLbl").Text != "Serial");
+        }
+
+        internal static void WaitFor(Func<bool> done, int milliseconds = 10000)
+        {
+            var waited = Stopwatch.StartNew();
+            while (!done() && waited.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void WithoutDeviceShowsDisconnectedAndDisablesSubmit()
+        {
+            using (var win = Open())
+            {
+                WaitFor(() => false, 600);
+                Assert.Equal("Disconnected", Find(win, "StatusLabel").Text);
+                Assert.Equal(Color.DeepPink, Find(win, "StatusLabel").ForeColor);
+                Assert.False(Find(win, "startBtn").Enabled);
+            }
+        }
+
+        [Fact]
+        public void DevicePluggedInAtStartIsReadAndShown()
+        {
+            WriteDevice(Reading);
+            using (var win = Open())
+            {
+                WaitForReading(win);
+                Assert.True(Find(win, "startBtn").Enabled);
+                Assert.Equal("Connected", Find(win, "StatusLabel").Text);
+                Assert.Equal(Color.LimeGreen, Find(win, "StatusLabel").ForeColor);
+                Assert.Equal("-12.01171", Find(win, "vN12Lbl").Text);
+                Assert.Equal("11.99522", Find(win, "v12Lbl").Text);
+                Assert.Equal("5", Find(win, "v5Lbl").Text);
+                Assert.Equal("3.3", Find(win, "v33Lbl").Text);
+                Assert.Equal("TP1921A1234567", Find(win, "serialNoLbl").Text);
+            }
+        }
+
+        [Fact]
+        public void ShortReadingIsReadAgainUntilComplete()
+        {
+            WriteDevice(Reading.Take(6).Concat(Reading.Skip(13)).ToArray());
+            using (var win = Open())
+            {
+                WaitFor(() => false, 600);
+                Assert.Equal("Connected", Find(win, "StatusLabel").Text);
+                Assert.False(Find(win, "startBtn").Enabled);
+
+                WriteDevice(Reading);
+                WaitForReading(win);
+                Assert.True(Find(win, "startBtn").Enabled);
+                Assert.Equal("3.3", Find(win, "v33Lbl").Text);
+                Assert.Equal("TP1921A1234567", Find(win, "serialNoLbl").Text);
+            }
+        }
+
+        [Fact]
+        public void UnplugShowsDisconnectedAndDisablesSubmit()
+        {
+            WriteDevice(Reading);
+            using (var win = Open())
+            {
+                WaitForReading(win);
+                File.Delete(DeviceFile);
+                WaitFor(() => !Find(win, "startBtn").Enabled);
+                Assert.Equal("Disconnected", Find(win, "StatusLabel").Text);
+                Assert.Equal(Color.DeepPink, Find(win, "StatusLabel").ForeColor);
+            }
+        }
+
+        [Fact]
+        public void DevicePluggedInAfterStartIsReadAndShown()
+        {
+            using (var win = Open())
+            {
+                WaitFor(() => false, 600);
+                WriteDevice(Reading);
+                WaitForReading(win);
+                Assert.Equal("Connected", Find(win, "StatusLabel").Text);
+                Assert.True(Find(win, "startBtn").Enabled);
+                Assert.Equal("3.3", Find(win, "v33Lbl").Text);
+                Assert.Equal("TP1921A1234567", Find(win, "serialNoLbl").Text);
+            }
+        }
+
+        [Fact]
+        public void CloseLabelClosesTheWindow()
+        {
+            using (var win = Open())
+            {
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(Find(win, "closeLbl"), new object[] { EventArgs.Empty });
+                WaitFor(() => win.IsDisposed);
+                Assert.True(win.IsDisposed);
+            }
+        }
+    }
+}
