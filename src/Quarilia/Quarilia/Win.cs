@@ -25,7 +25,7 @@ namespace DrateDor
         const int WM_DEVICECHANGE = 0x0219;
         const int DBT_DEVICEARRIVAL = 0x8000;
 
-        const string URI = "http://diagnostics.example/wp-json/diagnosis/v1/record";
+        static readonly string URI = Properties.Settings.Default.URI;
         const string EVENT_CLIENT_UP = "clientUp";
         const string EVENT_SERVERT_START = "startSending";
         const string SerialPrefix = "TP";

@@ -12,5 +12,14 @@ namespace DrateDor.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://diagnostics.example/wp-json/diagnosis/v1/record")]
+        public string URI {
+            get {
+                return ((string)(this["URI"]));
+            }
+        }
     }
 }
