@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -7,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DrateDor;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,6 +26,14 @@ namespace DrateDor.Tests
         };
 
         readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        // Mono's settings provider reads the entry assembly's config, which a test host does not have:
+        // the program's server address is pointed here at 127.0.0.1:18427, where Submit's test starts the stand-in server.
+        static WinTests()
+        {
+            var settings = (SettingsBase)typeof(Win).Assembly.GetType("DrateDor.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["URI"] = "http://127.0.0.1:18427/wp-json/diagnosis/v1/record";
+        }
 
         public WinTests()
         {
@@ -166,6 +176,63 @@ namespace DrateDor.Tests
                     .Invoke(Find(win, "closeLbl"), new object[] { EventArgs.Empty });
                 WaitFor(() => win.IsDisposed);
                 Assert.True(win.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void SubmitDeliversTheReadingAndSerialToTheServer()
+        {
+            var server = Process.Start(new ProcessStartInfo("mono", "DiagnosticsServer.exe 18427")
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            });
+            try
+            {
+                server.StandardOutput.ReadLine();
+                WriteDevice(Reading);
+                using (var win = Open())
+                {
+                    WaitForReading(win);
+                    ((Button)Find(win, "startBtn")).PerformClick();
+                    var record = server.StandardOutput.ReadLineAsync();
+                    WaitFor(() => record.IsCompleted);
+                    Assert.True(record.IsCompleted);
+                    var json = JObject.Parse(record.Result);
+                    Assert.Equal("TP1921A1234567", (string)json["serial"]);
+                    Assert.Equal(Reading, json["data"].ToObject<string[]>());
+                }
+            }
+            finally
+            {
+                server.Kill();
+            }
+        }
+
+        [Fact]
+        public void SubmitWithNoServerIsCaughtAndLeavesTheProgramRunning()
+        {
+            WriteDevice(Reading);
+            var stdout = Console.Out;
+            var console = new StringWriter();
+            Console.SetOut(console);
+            try
+            {
+                using (var win = Open())
+                {
+                    WaitForReading(win);
+                    ((Button)Find(win, "startBtn")).PerformClick();
+                    // The program writes the caught HttpRequestException to the console.
+                    WaitFor(() => console.ToString().Length > 0);
+                    Assert.NotEmpty(console.ToString());
+                    Assert.False(win.IsDisposed);
+                    Assert.Equal("Connected", Find(win, "StatusLabel").Text);
+                }
+            }
+            finally
+            {
+                Console.SetOut(stdout);
             }
         }
     }
