@@ -19,7 +19,7 @@ namespace DrateDor.Tests
     public class WinTests : IDisposable
     {
         // Report 0 answers the command; 1 to 6 hold the serial, 9 to 12 the voltages (-12 V, 12 V, 5 V, 3.3 V); 255,255 ends it.
-        internal static readonly string[] Reading =
+        static readonly string[] Reading =
         {
             "0,17", "84,80", "0,19", "21,65", "0,1", "226,64", "0,7", "0,0", "0,0",
             "0,128", "3,236", "3,224", "3,255", "255,255",
@@ -62,25 +62,25 @@ namespace DrateDor.Tests
                 File.Move(next, DeviceFile);
         }
 
-        internal static Win Open()
+        static Win Open()
         {
             var win = new Win();
             win.Show();
             return win;
         }
 
-        internal static Control Find(Win win, string name)
+        static Control Find(Win win, string name)
         {
             return win.Controls.Find(name, true).Single();
         }
 
         // The serial is the last thing a reading shows.
-        internal static void WaitForReading(Win win)
+        static void WaitForReading(Win win)
         {
             WaitFor(() => Find(win, "serialNoLbl").Text != "Serial");
         }
 
-        internal static void WaitFor(Func<bool> done, int milliseconds = 10000)
+        static void WaitFor(Func<bool> done, int milliseconds = 10000)
         {
             var waited = Stopwatch.StartNew();
             while (!done() && waited.ElapsedMilliseconds < milliseconds)
