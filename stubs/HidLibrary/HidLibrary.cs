@@ -39,7 +39,15 @@ namespace HidLibrary
 
         static string DeviceFiles()
         {
-            return Directory.Exists(Folder) ? string.Join("|", Directory.GetFiles(Folder).OrderBy(f => f)) : "";
+            try
+            {
+                return Directory.Exists(Folder) ? string.Join("|", Directory.GetFiles(Folder).OrderBy(f => f)) : "";
+            }
+            catch (IOException)
+            {
+                // the folder was removed meanwhile
+                return "";
+            }
         }
 
         static void Watch()
@@ -52,16 +60,14 @@ namespace HidLibrary
                 if (now == seen)
                     continue;
                 seen = now;
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                try
                 {
-                    try
-                    {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                         form.BeginInvoke((Action)(() => WndProc.Invoke(form, new object[] { Message.Create(form.Handle, WM_DEVICECHANGE, IntPtr.Zero, IntPtr.Zero) })));
-                    }
-                    catch (InvalidOperationException)
-                    {
-                        // the form has no window (yet or any more): Windows would not send it the message either
-                    }
+                }
+                catch (InvalidOperationException)
+                {
+                    // a form closed meanwhile: it has no window left to send the message to
                 }
             }
         }
