@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -211,27 +212,51 @@ namespace DrateDor.Tests
         }
 
         [Fact]
-        public void SubmitWithNoServerIsCaughtAndLeavesTheProgramRunning()
+        public void SubmitFailureIsShownAndLeavesTheProgramRunning()
         {
             WriteDevice(Reading);
             var stdout = Console.Out;
             var console = new StringWriter();
             Console.SetOut(console);
+            var listener = new HttpListener();
             try
             {
                 using (var win = Open())
+                using (var closer = new System.Windows.Forms.Timer { Interval = 100, Enabled = true })
                 {
+                    // Closes each message box the program shows, keeping its count.
+                    int boxes = 0;
+                    closer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form != win).ToList()
+                        .ForEach(form => { boxes++; form.Close(); });
                     WaitForReading(win);
+
+                    // Nothing listening on the server's port.
                     ((Button)Find(win, "startBtn")).PerformClick();
-                    // The program writes the caught HttpRequestException to the console.
-                    WaitFor(() => console.ToString().Length > 0);
-                    Assert.NotEmpty(console.ToString());
+                    WaitFor(() => boxes == 1);
+                    Assert.Equal(1, boxes);
+                    Assert.DoesNotContain("ListDictionaryInternal", console.ToString());
+
+                    // A server that answers with an error.
+                    listener.Prefixes.Add("http://127.0.0.1:18427/");
+                    listener.Start();
+                    listener.BeginGetContext(result =>
+                    {
+                        var context = listener.EndGetContext(result);
+                        context.Response.StatusCode = 500;
+                        context.Response.Close();
+                    }, null);
+                    ((Button)Find(win, "startBtn")).PerformClick();
+                    WaitFor(() => boxes == 2);
+                    Assert.Equal(2, boxes);
+                    Assert.Contains("500", console.ToString());
+
                     Assert.False(win.IsDisposed);
                     Assert.Equal("Connected", Find(win, "StatusLabel").Text);
                 }
             }
             finally
             {
+                listener.Close();
                 Console.SetOut(stdout);
             }
         }

@@ -127,10 +127,12 @@ namespace DrateDor
             {
 
                 var response = await client.PostAsync(URI, content);
+                response.EnsureSuccessStatusCode();
             }
             catch (HttpRequestException e)
             {
-                Console.WriteLine(e.Data.ToString());
+                Console.WriteLine(e.Message);
+                MessageBox.Show(e.Message);
             }
 
 
