@@ -5,10 +5,10 @@
 set -e
 cd "$(dirname "$0")/.."
 port=${PORT:-8765}
-dotnet build -v q -nologo src/Quarilia/Quarilia
+dotnet build -v q -nologo src/DrateDor
 dotnet build -v q -nologo stubs/DiagnosticsServer
 run=$(mktemp -d)
-cp -r src/Quarilia/Quarilia/bin/Debug/net48/. "$run"
+cp -r src/DrateDor/bin/Debug/net48/. "$run"
 sed -i "s#http://diagnostics.example/#http://127.0.0.1:$port/#" "$run/DrateDor.exe.config"
 mono stubs/DiagnosticsServer/bin/Debug/net48/DiagnosticsServer.exe "$port" &
 trap "kill $!; rm -r '$run'" EXIT
