@@ -68,7 +68,7 @@ namespace DrateDor
             this.serialNoLbl.Size = new System.Drawing.Size(58, 20);
             this.serialNoLbl.TabIndex = 2;
             this.serialNoLbl.Text = "Serial";
-            this.serialNoLbl.Click += new System.EventHandler(this.label1_Click_1);
+            this.serialNoLbl.Click += new System.EventHandler(this.serialNoLbl_Click);
             // 
             // closeLbl
             // 
@@ -80,7 +80,7 @@ namespace DrateDor
             this.closeLbl.Size = new System.Drawing.Size(31, 36);
             this.closeLbl.TabIndex = 3;
             this.closeLbl.Text = "_";
-            this.closeLbl.Click += new System.EventHandler(this.label1_Click_2);
+            this.closeLbl.Click += new System.EventHandler(this.closeLbl_Click);
             // 
             // v33Lbl
             // 

@@ -377,12 +377,12 @@ namespace DrateDor
 
         }
 
-        private void label1_Click_1(object sender, EventArgs e)
+        private void serialNoLbl_Click(object sender, EventArgs e)
         {
 
         }
 
-        private void label1_Click_2(object sender, EventArgs e)
+        private void closeLbl_Click(object sender, EventArgs e)
         {
             this.Close();
         }
