@@ -13,8 +13,7 @@ namespace DrateDor
 
         public float getVN12()
         {
-            float VN12 = data[0];
-            return 0.0252890f * VN12 - 15.2486990f;
+            return 0.0252890f * data[0] - 15.2486990f;
         }
 
         public float getV12()

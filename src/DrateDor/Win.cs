@@ -112,10 +112,9 @@ namespace DrateDor
         async void sendDataToServer()
         {
 
-            var arr = deviceData.ToArray();
             var values = new Dictionary<string, string>
             {
-                {"data", getJSON(arr)},
+                {"data", getJSON(deviceData.ToArray())},
             };
 
             client.DefaultRequestHeaders.Add("Accept", "application/json");
@@ -335,7 +334,7 @@ namespace DrateDor
             string parsedSerial = Convert.ToChar(Convert.ToByte(fw1Split[0])).ToString()
                                                             + Convert.ToChar(Convert.ToByte(fw1Split[1])).ToString()
                                                             + ((Convert.ToByte(fw2Split[0]) << 8) | Convert.ToByte(fw2Split[1]))
-                                                            + Convert.ToDecimal(Convert.ToByte(fw3Split[0])).ToString()
+                                                            + Convert.ToByte(fw3Split[0]).ToString()
                                                             + (Convert.ToChar(Convert.ToByte(fw3Split[1])).ToString())
                                                             + serialSplit
                                                             + ((Convert.ToByte(fw6Split[0]) << 8) + Convert.ToByte(fw6Split[1]));
